@@ -1,0 +1,8 @@
+// Stand-in for the zxing BarcodeFormat enum (package not served here).
+namespace ZXing
+{
+    public enum BarcodeFormat
+    {
+        QR_CODE
+    }
+}
