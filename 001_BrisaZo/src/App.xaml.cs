@@ -4,7 +4,6 @@ using BrisaZo.Communications.Responses;
 using BrisaZo.Controls;
 using BrisaZo.Interfaces;
 using BrisaZo.Notifications;
-using BrisaZo.Parks;
 using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
@@ -176,6 +175,8 @@ namespace BrisaZo
                     CrossFirebasePushNotification.Current.OnNotificationReceived += Current_OnNotificationReceived;
                     CrossFirebasePushNotification.Current.OnNotificationOpened -= Current_OnNotificationOpened;
                     CrossFirebasePushNotification.Current.OnNotificationOpened += Current_OnNotificationOpened;
+                    CrossFirebasePushNotification.Current.OnTokenRefresh -= Current_OnTokenRefresh;
+                    CrossFirebasePushNotification.Current.OnTokenRefresh += Current_OnTokenRefresh;
 
                     SendNotificationPreferences();
                 }

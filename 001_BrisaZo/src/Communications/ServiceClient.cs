@@ -23,11 +23,11 @@ namespace BrisaZo.Communications
     /// </summary>
     public class ServiceClient
     {
+        static string baseUrl = Environment.GetEnvironmentVariable("BRISAZO_API_URL") ?? "https://today.themepark.example/api/app/v2";
+
         public static ServiceClient Shared { get; } = new ServiceClient();
 
         private readonly IServiceClient serviceClient;
-
-        static string baseUrl = "https://today.themepark.example/api/app/v2";
 
         public static string BaseUrl { get { return baseUrl; } }
 

@@ -1,11 +1,12 @@
 using System;
 using System.Globalization;
-using BrisaZo.Models.SpeedyPass;
 using BrisaZo.Resources;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace BrisaZo.Converter
 {
+    [Preserve(AllMembers = true)]
     public class BooleanToColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -18,6 +19,9 @@ namespace BrisaZo.Converter
                 var isSelected = bool.Parse(value?.ToString() ?? "false");
                 return isSelected ? ColorConstants.DarkYellowFaded : Color.LightGray;
             }
+
+            if (parameter as string == "background")
+                return bool.Parse(value?.ToString() ?? "false") ? Color.LightGreen : Color.White;
 
 
             var selected = bool.Parse(value?.ToString() ?? "false");

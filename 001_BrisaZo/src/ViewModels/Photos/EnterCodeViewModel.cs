@@ -1,3 +1,4 @@
+using BrisaZo.Communications.PomVom;
 using BrisaZo.Models.PomVom;
 using BrisaZo.Views;
 using System;

@@ -17,7 +17,6 @@ using Xamarin.CommunityToolkit.ObjectModel;
 using Device = Xamarin.Forms.Device;
 using System.Runtime.CompilerServices;
 using BrisaZo.Views;
-using BrisaZo.Views.Account;
 
 namespace BrisaZo.ViewModels.Photos
 {

@@ -24,7 +24,7 @@ namespace BrisaZo.ViewModels.QueueTimes
         void ExecuteBook(object p)
         {
             // Any command parameter other than "vip" books a normal slot.
-            RideBookingPage.RideBookingType = (string)p == "vip" ? BrisaZo.Enums.RideBookingType.Vip : BrisaZo.Enums.RideBookingType.Normal;
+            RideBookingPage.RideBookingType = (string)p == "vip" ? BrisaZo.Enums.RideBookingType.EnsoVip : BrisaZo.Enums.RideBookingType.Enso;
             RideBookingPage.QueueTime = QueueTime;
             Shell.Current.GoToAsync(nameof(RideBookingPage));
         }

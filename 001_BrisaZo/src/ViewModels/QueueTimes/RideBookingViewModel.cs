@@ -8,7 +8,6 @@ using BrisaZo.Communications;
 using BrisaZo.Communications.Requests;
 using BrisaZo.Communications.Responses;
 using BrisaZo.Enums;
-using BrisaZo.Extras.Exceptions;
 using BrisaZo.Interfaces;
 using BrisaZo.Models;
 using BrisaZo.Services;

@@ -37,6 +37,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
         public TimeSpan TotalTime { get; set; }
         public TimeSpan TimeRemaining { get; set; }
         public double Percentage { get; set; }
+        public Color ProgressRingColour { get; set; }
         public string TimeRemainingString { get; set; }
         public bool CanCancel { get; set; }
         public bool IsLoading { get; set; }

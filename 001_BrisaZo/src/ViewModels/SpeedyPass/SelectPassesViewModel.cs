@@ -7,7 +7,6 @@ using System.Windows.Input;
 using BrisaZo.Communications;
 using BrisaZo.Models;
 using BrisaZo.Views;
-using BrisaZo.Views.Membership;
 using BrisaZo.Views.QueueTimes;
 using BrisaZo.Views.SpeedyPass;
 using Xamarin.Forms;

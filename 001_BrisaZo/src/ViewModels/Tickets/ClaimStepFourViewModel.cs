@@ -23,13 +23,13 @@ namespace BrisaZo.ViewModels.Tickets
         public ICommand LoadSpeedyPassesCommand { get; set; }
         public ICommand ToggleSpeedyPassCommand { get; set; }
         public ICommand NextCommand { get; set; }
-        private List<SpeedyPass> AvailableSpeedyPasses;
+        private List<Models.SpeedyPass> AvailableSpeedyPasses;
 
         public ClaimStepFourViewModel(TicketClaimContext context)
         {
             this.Context = context;
 
-            AvailableSpeedyPasses = new List<SpeedyPass>();
+            AvailableSpeedyPasses = new List<Models.SpeedyPass>();
 
             SpeedyPasses = new ObservableCollection<SpeedyPassDisplay>();
             LoadSpeedyPassesCommand = new Command(ExecuteLoadSpeedyPasses);
@@ -116,7 +116,7 @@ namespace BrisaZo.ViewModels.Tickets
             }
         }
 
-        private void AttachSpeedyPassToTicketClaim(TicketClaim ticketClaim, SpeedyPass speedyPass)
+        private void AttachSpeedyPassToTicketClaim(TicketClaim ticketClaim, Models.SpeedyPass speedyPass)
         {
             RunApiCommand(async () =>
             {

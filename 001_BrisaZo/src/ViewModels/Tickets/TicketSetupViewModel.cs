@@ -7,7 +7,6 @@ using FFImageLoading;
 using BrisaZo.Communications;
 using BrisaZo.Models;
 using BrisaZo.Resources;
-using BrisaZo.Utilities;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;

@@ -1,14 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using BrisaZo.ViewModels.QueueTimes;
-using BrisaZo.API;
 using System.Net.Http;
-using BrisaZo.Views.EticketsTab;
 using BrisaZo.Models;
 using BrisaZo.Enums;
 using Acr.UserDialogs;
-using BrisaZo.API.Request;
-using BrisaZo.Localization;
 
 namespace BrisaZo.Views.QueueTimes
 {

@@ -1,7 +1,5 @@
-using BrisaZo.Cache;
 using BrisaZo.Models;
 using BrisaZo.Services;
-using BrisaZo.ViewModels.Park;
 using BrisaZo.ViewModels.QueueTimes;
 using BrisaZo.Enums;
 using Xamarin.Forms;

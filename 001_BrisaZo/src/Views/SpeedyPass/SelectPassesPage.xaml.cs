@@ -1,4 +1,3 @@
-using BrisaZo.Models.SpeedyPass;
 using BrisaZo.ViewModels.SpeedyPass;
 
 namespace BrisaZo.Views.SpeedyPass

@@ -1,6 +1,3 @@
-using BrisaZo.CommonLogic;
-using BrisaZo.CommonLogic.Shared;
-using BrisaZo.DataAccess;
 using Syncfusion.XForms.AvatarView;
 using Xamarin.Forms;
 

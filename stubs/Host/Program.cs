@@ -1,0 +1,90 @@
+// Android host stand-in: the app's start (MainActivity) as a console program; dialogs are answered and device input given on the console.
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using Plugin.Media;
+using Xamarin.Forms;
+
+namespace BrisaZo.Host
+{
+    static class Program
+    {
+        static async Task<int> Main()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("BRISAZO_API_URL")))
+            {
+                Console.Error.WriteLine("Set BRISAZO_API_URL to the server's address, e.g. http://127.0.0.1:5080/api/app/v2 (start stubs/Server first).");
+                return 2;
+            }
+
+            var data = Environment.GetEnvironmentVariable("BRISAZO_HOST_DATA");
+            AndroidHost.Init(string.IsNullOrEmpty(data) ? Path.Combine(Environment.CurrentDirectory, "host-data") : data);
+            Console.WriteLine("[host] type an answer to a dialog, or: scan <code> | photo <path> | go <route> | sleep | resume; end of input quits");
+            AndroidHost.Start();
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                // Piped input arrives at once: each line waits until the app has settled.
+                Settle(TimeSpan.FromMilliseconds(500), TimeSpan.FromSeconds(5));
+                line = line.Trim();
+                if (line.Length == 0)
+                {
+                    continue;
+                }
+
+                var space = line.IndexOf(' ');
+                var command = space < 0 ? line : line.Substring(0, space);
+                var argument = space < 0 ? "" : line.Substring(space + 1).Trim();
+                try
+                {
+                    if (command == "scan" && argument.Length > 0)
+                    {
+                        AndroidHost.QrCodes.Enqueue(argument);
+                    }
+                    else if (command == "photo" && argument.Length > 0)
+                    {
+                        CrossMedia.PendingFiles.Enqueue(Path.GetFullPath(argument));
+                    }
+                    else if (command == "go" && argument.Length > 0)
+                    {
+                        await AndroidHost.OnMain(() => Shell.Current.GoToAsync(argument));
+                    }
+                    else if (line == "sleep")
+                    {
+                        AndroidHost.Sleep();
+                    }
+                    else if (line == "resume")
+                    {
+                        AndroidHost.Resume();
+                    }
+                    else
+                    {
+                        await AndroidHost.Answer(line);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("[host] " + e.Message);
+                }
+            }
+
+            // Let what the last lines started finish before quitting.
+            Settle(TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(60));
+            return 0;
+        }
+
+        // Waits until nothing has been printed for `quiet` (at most `most`).
+        static void Settle(TimeSpan quiet, TimeSpan most)
+        {
+            var until = DateTime.UtcNow + most;
+            var count = -1;
+            while (count != AndroidHost.Record.Count && DateTime.UtcNow < until)
+            {
+                count = AndroidHost.Record.Count;
+                Thread.Sleep(quiet);
+            }
+        }
+    }
+}
