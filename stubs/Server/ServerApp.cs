@@ -47,6 +47,24 @@ namespace BrisaZo.Server
             return app;
         }
 
+        // Raised with each new payment page address before it is returned, so that a test's own handler can pay it.
+        public static event Action<string> PaymentCreated;
+
+        static IResult PaymentPage(string url)
+        {
+            PaymentCreated?.Invoke(url);
+            return Ok(new { url });
+        }
+
+        // A test's own call: the app version that the running servers now require.
+        public static void RequireVersion(string version)
+        {
+            lock (stores)
+            {
+                foreach (var s in stores) lock (s) s.Version.Required = version;
+            }
+        }
+
         // A test's own call: marks the payment behind this payment page address as paid.
         public static void MarkPaid(string paymentUrl)
         {
@@ -406,7 +424,7 @@ namespace BrisaZo.Server
                 var p = s.NewPayment(c.Uid, "ride", basket.Product, "booking");
                 p.Code = c.B("barcode"); p.RideId = basket.RideId; p.Barcodes = basket.Guests;
                 s.Baskets.Remove(p.Code);
-                return Ok(new { url = c.Url("pay/" + p.Id) });
+                return PaymentPage(c.Url("pay/" + p.Id));
             });
 
             // Speedy pass purchase
@@ -421,7 +439,7 @@ namespace BrisaZo.Server
                 if (codes.Except(s.ValidForPurchase(c.Uid).Select(t => t.Barcode)).Any()) return Fail("barcodes", "Some of these eTickets cannot take a speedy pass.");
                 var p = s.NewPayment(c.Uid, "speedy-pass", "speedy-pass", "dashboard");
                 p.LevelId = level.LevelId; p.Barcodes = codes.Distinct().ToList();
-                return Ok(new { url = c.Url("pay/" + p.Id) });
+                return PaymentPage(c.Url("pay/" + p.Id));
             });
 
             // Season passes
@@ -485,7 +503,7 @@ namespace BrisaZo.Server
                 }
                 else if (s.Cards.Contains(c.B("uniqueId") ?? "")) p.UniqueId = c.B("uniqueId");
                 else return Fail("uniqueId", "This photo card was not found.");
-                return Ok(new { url = c.Url("pay/" + p.Id) });
+                return PaymentPage(c.Url("pay/" + p.Id));
             });
 
             // Photos: the photo service under /pomvom

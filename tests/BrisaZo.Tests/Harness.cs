@@ -23,6 +23,7 @@ namespace BrisaZo.Tests
 
         static readonly string url;
         static WebApplication server;
+        static bool started;
 
         static Harness()
         {
@@ -41,19 +42,26 @@ namespace BrisaZo.Tests
         /// <summary>A fresh server (seeded state) and a fresh app start with no stored login.</summary>
         public static async Task StartApp()
         {
-            await RestartServer();
+            if (started)
+            {
+                // The device sleeps between tests: the last app stops its timers (e.g. a booking's countdown).
+                AndroidHost.Sleep();
+            }
+            await StopServer();
+            server = ServerApp.Start(url);
             AndroidHost.Reset();
             AndroidHost.Start();
+            started = true;
         }
 
-        public static async Task RestartServer()
+        public static async Task StopServer()
         {
             if (server != null)
             {
                 await server.StopAsync();
                 await server.DisposeAsync();
+                server = null;
             }
-            server = ServerApp.Start(url);
         }
 
         /// <summary>Starts the app and logs in through the login page, as a user does.</summary>

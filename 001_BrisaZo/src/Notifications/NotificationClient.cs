@@ -79,7 +79,11 @@ namespace BrisaZo.Notifications
                     while (!result.EndOfMessage);
 
                     if (result.MessageType == WebSocketMessageType.Close)
+                    {
+                        // Completes the server's closing handshake, which otherwise waits for this reply.
+                        await webSocket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
                         return;
+                    }
 
                     var name = Encoding.UTF8.GetString(message.ToArray());
                     Device.BeginInvokeOnMainThread(() => MessagingCenter.Send<NotificationClient>(this, name));

@@ -11,14 +11,16 @@ namespace BrisaZo.Services
     /// </summary>
     public class EnsoRideBooking : IRideBooking
     {
+        protected virtual bool Vip => false;
+
         public Task<TicketResponse> GetTicketItems()
         {
-            return ServiceClient.Shared.GetEnsoETickets(false);
+            return ServiceClient.Shared.GetEnsoETickets(Vip);
         }
 
         public Task<CheckTicketsResponse> CheckTickets(long rideId, List<string> barcodes)
         {
-            return ServiceClient.Shared.CheckEnsoETickets(false, rideId, barcodes);
+            return ServiceClient.Shared.CheckEnsoETickets(Vip, rideId, barcodes);
         }
     }
 }

@@ -85,6 +85,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
                     Rides.Add(new RideSelection() { Ride = x });
                 });
             }
+            OnPropertyChanged(nameof(CanBookRide));
         }
 
         private void ExecuteToggleSelected(object p) 
