@@ -20,7 +20,7 @@ namespace BrisaZo.Host
 
             var data = Environment.GetEnvironmentVariable("BRISAZO_HOST_DATA");
             AndroidHost.Init(string.IsNullOrEmpty(data) ? Path.Combine(Environment.CurrentDirectory, "host-data") : data);
-            Console.WriteLine("[host] type an answer to a dialog, or: scan <code> | photo <path> | go <route> | sleep | resume; end of input quits");
+            Console.WriteLine("[host] type an answer to a dialog, or: set <Property> <text> | tap <Command> [<text>] | scan <code> | photo <path> | go <route> | sleep | resume; end of input quits");
             AndroidHost.Start();
 
             string line;
@@ -50,6 +50,20 @@ namespace BrisaZo.Host
                     else if (command == "go" && argument.Length > 0)
                     {
                         await AndroidHost.OnMain(() => Shell.Current.GoToAsync(argument));
+                    }
+                    else if (command == "set" && argument.Contains(' '))
+                    {
+                        // As typing into the Entry bound to that property of the shown page's view model.
+                        var name = argument.Substring(0, argument.IndexOf(' '));
+                        var value = argument.Substring(name.Length + 1);
+                        await AndroidHost.OnMain(() => AndroidHost.CurrentPage.BindingContext.GetType().GetProperty(name).SetValue(AndroidHost.CurrentPage.BindingContext, value));
+                    }
+                    else if (command == "tap" && argument.Length > 0)
+                    {
+                        // As tapping the control bound to that command of the shown page's view model (a text parameter may follow).
+                        var name = argument.Split(' ')[0];
+                        var parameter = argument.Length > name.Length ? argument.Substring(name.Length + 1) : null;
+                        await AndroidHost.OnMain(() => ((System.Windows.Input.ICommand)AndroidHost.CurrentPage.BindingContext.GetType().GetProperty(name).GetValue(AndroidHost.CurrentPage.BindingContext)).Execute(parameter));
                     }
                     else if (line == "sleep")
                     {
