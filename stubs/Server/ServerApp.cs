@@ -134,13 +134,13 @@ namespace BrisaZo.Server
             }
             object GroupJson(Call c, Group g)
             {
-                var members = g.Members.Select(b => s.AllTickets().First(t => t.Barcode == b)).ToList();
+                var members = g.Members.Select(b => s.TicketOf(b)).ToList();
                 return new { barcode = g.Barcode, name = g.Name, fullName = g.Name, ticketDate = members[0].TicketDate, members = members.Select(t => TicketJson(c, t)) };
             }
             object BookingJson(Call c, RideBooking r)
             {
                 var ride = s.Rides.First(x => x.RideId == r.RideId);
-                var first = s.AllTickets().FirstOrDefault(t => t.Barcode == r.Guests.FirstOrDefault());
+                var first = s.TicketOf(r.Guests.FirstOrDefault());
                 var left = (r.RideDateTime - DateTime.Now).TotalSeconds;
                 return new
                 {
@@ -371,7 +371,7 @@ namespace BrisaZo.Server
                 return Ok(new
                 {
                     rideName = ride.Name, rideDateString = Store.Fmt(r.RideDateTime, "ddd d MMM yyyy @ h:mm tt"), updatedAgo = "Collected just now",
-                    guests = r.Guests.Select(b => new { fullName = s.AllTickets().FirstOrDefault(t => t.Barcode == b)?.FullName ?? b, imageUrl = c.Url("image/" + b) })
+                    guests = r.Guests.Select(b => new { fullName = s.TicketOf(b)?.FullName ?? b, imageUrl = c.Url("image/" + b) })
                 });
             };
             On("POST", "/speedypass/collect-booking", c => collect(c, false));
@@ -605,7 +605,7 @@ namespace BrisaZo.Server
             {
                 lock (s)
                 {
-                    var image = s.AllTickets().FirstOrDefault(t => t.Barcode == key)?.Image;
+                    var image = s.TicketOf(key)?.Image;
                     return image == null ? Results.File(Png, "image/png") : Results.File(image, image.Length > 1 && image[0] == 0xFF && image[1] == 0xD8 ? "image/jpeg" : "image/png");
                 }
             });

@@ -81,6 +81,7 @@ namespace BrisaZo.Server
         public Booking FindBooking(string reference) => Bookings.FirstOrDefault(b => Same(b.Reference, reference));
         public IEnumerable<Ticket> AllTickets() => Bookings.SelectMany(b => b.Tickets).Concat(VisitTickets);
         public IEnumerable<Ticket> MyTickets(long uid) => AllTickets().Where(t => t.ClaimedBy == uid);
+        public Ticket TicketOf(string barcode) => AllTickets().FirstOrDefault(t => t.Barcode == barcode);
         public Ticket MyTicket(long uid, string barcode) => MyTickets(uid).FirstOrDefault(t => t.Barcode == barcode);
         public Pass PassOf(string barcode) => Passes.FirstOrDefault(p => p.AttachedTo == barcode);
         public bool Busy(string barcode) => RideBookings.Any(r => r.Barcode == barcode || r.Guests.Contains(barcode));

@@ -33,7 +33,7 @@ namespace BrisaZo.Tests
             var routes = new[] { "WalletHomePage", "SelectPassesPage", "QueueTimesPage", "EventListPage", "SeasonPassListPage", "PhotosDashboardPage", "NotificationListPage" };
             foreach (var route in routes)
             {
-                var button = await AndroidHost.OnMain(() => Find<Button>(page).Single(b => b.IsVisible && (string)b.CommandParameter == route));
+                var button = await AndroidHost.OnMain(() => Harness.All(page).OfType<Button>().Single(b => b.IsVisible && (string)b.CommandParameter == route));
                 await Harness.OnMain(() => ((IButtonController)button).SendClicked());
                 await Harness.Seen("[nav] //DashboardPage/" + route);
                 await Harness.Settled();
@@ -59,7 +59,7 @@ namespace BrisaZo.Tests
             var page = await Harness.Page<DashboardPage>();
             var vm = (DashboardViewModel)page.BindingContext;
             await Harness.Until(() => vm.ShowPhotos && vm.NotificationsText == "Notifications (1)");
-            Assert.False(await AndroidHost.OnMain(() => Find<Button>(page).Single(b => (string)b.CommandParameter == "SeasonPassListPage").IsVisible));
+            Assert.False(await AndroidHost.OnMain(() => Harness.All(page).OfType<Button>().Single(b => (string)b.CommandParameter == "SeasonPassListPage").IsVisible));
         }
 
         [Fact]
@@ -68,10 +68,10 @@ namespace BrisaZo.Tests
             var page = await OpenEvents();
             var parade = await Card(page, "Pirate Parade");
             var sealions = await Card(page, "Sea Lion Splash");
-            Assert.False(await AndroidHost.OnMain(() => Find<Label>(page).Single(l => l.Text?.StartsWith("Looks like there are no more shows") == true).Parent is VisualElement v && v.IsVisible));
-            Assert.False(await AndroidHost.OnMain(() => Find<CachedImage>(sealions).First(i => i.GestureRecognizers.Any()).IsVisible));
+            Assert.False(await AndroidHost.OnMain(() => Harness.All(page).OfType<Label>().Single(l => l.Text?.StartsWith("Looks like there are no more shows") == true).Parent is VisualElement v && v.IsVisible));
+            Assert.False(await AndroidHost.OnMain(() => Harness.All(sealions).OfType<CachedImage>().First(i => i.GestureRecognizers.Any()).IsVisible));
 
-            await Harness.OnMain(() => Tap(Find<CachedImage>(parade).First(i => i.GestureRecognizers.Any())));
+            await Harness.OnMain(() => Tap(Harness.All(parade).OfType<CachedImage>().First(i => i.GestureRecognizers.Any())));
             await Harness.Seen("[browser] https://brisazo.example/book/pirate-parade");
             Assert.IsType<EventListPage>(await AndroidHost.OnMain(() => AndroidHost.CurrentPage));
         }
@@ -83,7 +83,7 @@ namespace BrisaZo.Tests
             var card = await Card(page, "Fireworks Finale");
             await Harness.OnMain(() => Tap(card));
             var details = await Harness.Page<EventDetailsPage>();
-            var texts = await AndroidHost.OnMain(() => Find<Label>(details).Select(l => l.Text).ToList());
+            var texts = await AndroidHost.OnMain(() => Harness.All(details).OfType<Label>().Select(l => l.Text).ToList());
             Assert.Contains("Fireworks Finale", texts);
             Assert.Contains("20:00", texts);
         }
@@ -101,14 +101,14 @@ namespace BrisaZo.Tests
             var popup = page.FindByName<SfPopupLayout>("popupLayout");
             await Harness.OnMain(() => ((CollectionView)popup.Content).SelectedItem = vm.Notifications.Single(n => n.Id == 2));
             await Harness.Until(() => popup.IsOpen);
-            var texts = await AndroidHost.OnMain(() => Find<Label>(popup.PopupView).Select(l => l.Text).ToList());
+            var texts = await AndroidHost.OnMain(() => Harness.All(popup.PopupView).OfType<Label>().Select(l => l.Text).ToList());
             Assert.Contains("Thunder Falls is open again", texts);
             Assert.Contains("Queues are short right now.", texts);
-            Assert.Contains("image/ride-101", await AndroidHost.OnMain(() => ((UriImageSource)Find<CachedImage>(popup.PopupView).Single(i => i.IsVisible).Source).Uri.ToString()));
+            Assert.Contains("image/ride-101", await AndroidHost.OnMain(() => ((UriImageSource)Harness.All(popup.PopupView).OfType<CachedImage>().Single(i => i.IsVisible).Source).Uri.ToString()));
             await Harness.Until(() => !vm.Notifications.Single(n => n.Id == 2).IsUnread);
             Assert.Equal(1, (await ServiceClient.Shared.GetUnreadCount()).UnreadCount);
 
-            await Harness.OnMain(() => ((IButtonController)Find<Button>(popup.PopupView).Single(b => b.Text == "Close")).SendClicked());
+            await Harness.OnMain(() => ((IButtonController)Harness.All(popup.PopupView).OfType<Button>().Single(b => b.Text == "Close")).SendClicked());
             await Harness.Until(() => !popup.IsOpen);
 
             await Harness.OnMain(() => ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == "Preferences")).Activate());
@@ -176,24 +176,21 @@ namespace BrisaZo.Tests
 
         // The rotator's card showing the event of that name.
         static Task<View> Card(Page page, string name) => AndroidHost.OnMain(() =>
-            ((StackLayout)page.FindByName<SfRotator>("QueueTimeCarousel").Content).Children.Single(c => Find<Label>(c).Any(l => l.Text == name)));
+            ((StackLayout)page.FindByName<SfRotator>("QueueTimeCarousel").Content).Children.Single(c => Harness.All(c).OfType<Label>().Any(l => l.Text == name)));
 
         static async Task<SelectDateViewModel> OpenDates()
         {
             await Harness.StartLoggedIn();
             await Open("SeasonPassListPage");
             var list = await Harness.Page<SeasonPassListPage>();
-            await Harness.Until(() => Find<Label>(list).Any(l => l.Text == "SP0001"));
-            await Harness.OnMain(() => Tap(Find<Grid>(list).Single(g => g.GestureRecognizers.Any())));
+            await Harness.Until(() => Harness.All(list).OfType<Label>().Any(l => l.Text == "SP0001"));
+            await Harness.OnMain(() => Tap(Harness.All(list).OfType<Grid>().Single(g => g.GestureRecognizers.Any())));
             return await Harness.Vm<SelectDateViewModel>();
         }
 
         static View DateRow(Page page, long id) =>
-            Find<Grid>(page).Single(g => g.GestureRecognizers.Any() && ((SeasonPassDate)g.BindingContext).Id == id);
+            Harness.All(page).OfType<Grid>().Single(g => g.GestureRecognizers.Any() && ((SeasonPassDate)g.BindingContext).Id == id);
 
         static void Tap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(view);
-
-        static IEnumerable<T> Find<T>(Element root) where T : Element =>
-            ((IElementController)root).LogicalChildren.SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(Find<T>(c)));
     }
 }

@@ -1,5 +1,6 @@
 // Test helper: the server replacement and the Android host stand-in in-process, joined as the README's start joins them.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -139,6 +140,10 @@ namespace BrisaZo.Tests
             }
             throw new TimeoutException("The page's view model is not " + typeof(T).Name);
         }
+
+        /// <summary>An element and everything below it, as a renderer walks the visual tree (main thread).</summary>
+        public static IEnumerable<Element> All(Element root) =>
+            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(All));
 
         /// <summary>Waits until a condition read on the main thread holds.</summary>
         public static async Task Until(Func<bool> condition, int seconds = 15)

@@ -28,9 +28,9 @@ namespace BrisaZo.Tests
             Assert.Subset(await Shows(() => Card(page, "Thunder Falls")), new HashSet<string> { "25 Minute(s)", "Book Speedy One - £6.00", "Book ENSO" });
             Assert.Equal(new HashSet<string> { "Dragon Coaster", "Closed for maintenance" }, await Shows(() => Card(page, "Dragon Coaster")));
 
-            await Harness.OnMain(() => All(page).OfType<Entry>().Single().Text = "sKy");
+            await Harness.OnMain(() => Harness.All(page).OfType<Entry>().Single().Text = "sKy");
             Assert.Equal(new[] { "Sky Spinner" }, await Rides(page));
-            await Harness.OnMain(() => All(page).OfType<Entry>().Single().Text = "");
+            await Harness.OnMain(() => Harness.All(page).OfType<Entry>().Single().Text = "");
             Assert.Equal(6, (await Rides(page)).Length);
 
             // The server's queue timer moves the waits and sends queues_updated; the shown minutes follow.
@@ -135,7 +135,7 @@ namespace BrisaZo.Tests
             var date = ((RideWaitingViewModel)page.BindingContext).DateString;
             Assert.Contains($"{DateTime.Now:MMM yyyy} @", date);
             Assert.Subset(await Shows(() => page), new HashSet<string> { "Pirate Plunge", date, "Cancel" });
-            var image = await AndroidHost.OnMain(() => All(page).OfType<SfAvatarView>().Single().ImageSource);
+            var image = await AndroidHost.OnMain(() => Harness.All(page).OfType<SfAvatarView>().Single().ImageSource);
             Assert.EndsWith("/api/app/v2/image/ride-103", ((UriImageSource)image).Uri.ToString());
 
             AndroidHost.QrCodes.Enqueue("101");
@@ -233,10 +233,8 @@ namespace BrisaZo.Tests
 
         static Task<string[]> Rides(QueueTimesPage page) => AndroidHost.OnMain(() => Cards(page).Select(c => ((QueueTime)c.BindingContext).Ride).ToArray());
 
-        static IEnumerable<Element> All(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(All));
-
         // The views a BindableLayout made for its items.
-        static IEnumerable<View> Items(Element page) => All(page).OfType<Layout<View>>().Where(l => BindableLayout.GetItemsSource(l) != null).SelectMany(l => l.Children);
+        static IEnumerable<View> Items(Element page) => Harness.All(page).OfType<Layout<View>>().Where(l => BindableLayout.GetItemsSource(l) != null).SelectMany(l => l.Children);
 
         static IEnumerable<View> Cards(QueueTimesPage page) => Items(page).Where(v => v.BindingContext is QueueTime);
 
@@ -256,10 +254,10 @@ namespace BrisaZo.Tests
         // A tap on the item: the command of the tap gesture inside it.
         static void Tap(View item)
         {
-            var tap = All(item).OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).Single();
+            var tap = Harness.All(item).OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).Single();
             tap.Command.Execute(tap.CommandParameter);
         }
 
-        static void Click(Element root, string text) => ((IButtonController)All(root).OfType<Button>().Single(b => b.Text == text && b.IsVisible)).SendClicked();
+        static void Click(Element root, string text) => ((IButtonController)Harness.All(root).OfType<Button>().Single(b => b.Text == text && b.IsVisible)).SendClicked();
     }
 }

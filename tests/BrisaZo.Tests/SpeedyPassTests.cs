@@ -52,9 +52,9 @@ namespace BrisaZo.Tests
             await Harness.StartLoggedIn();
             var (page, vm) = await OpenSelectRide();
             await Tap(page, "Thunder Falls");
-            await Harness.OnMain(() => All(page).OfType<Entry>().Single().Text = "LOOP");
+            await Harness.OnMain(() => Harness.All(page).OfType<Entry>().Single().Text = "LOOP");
             await Harness.Until(() => vm.Rides.Count == 1 && vm.Rides[0].Ride.Name == "Little Loop");
-            Assert.False(await AndroidHost.OnMain(() => All(page).OfType<Button>().Single(b => b.Text == "Book ride").IsEnabled));
+            Assert.False(await AndroidHost.OnMain(() => Harness.All(page).OfType<Button>().Single(b => b.Text == "Book ride").IsEnabled));
 
             await Tap(page, "Little Loop");
             await Click(page, "Book ride");
@@ -73,12 +73,12 @@ namespace BrisaZo.Tests
             await Click(page, "Book ride");
             var details = await Harness.Page<BookingDetailsPage>();
             var vm = (BookingDetailsViewModel)details.BindingContext;
-            var ring = await AndroidHost.OnMain(() => All(details).OfType<ProgressRing>().Single());
+            var ring = await AndroidHost.OnMain(() => Harness.All(details).OfType<ProgressRing>().Single());
             await Harness.Until(() => ring.Progress > 0);
             Assert.True(await AndroidHost.OnMain(() => ring.Progress < 0.05 && ring.RingProgressColor == Color.Red
                 && Regex.IsMatch(vm.TimeRemainingString, @"^\d\d:\d\d$") && vm.TimeRemaining.TotalMinutes > 15
-                && All(details).OfType<Label>().Any(l => l.Text == vm.TimeRemainingString)
-                && ((UriImageSource)All(details).OfType<SfAvatarView>().Single().ImageSource).Uri.ToString().EndsWith("/BZT100101")));
+                && Harness.All(details).OfType<Label>().Any(l => l.Text == vm.TimeRemainingString)
+                && ((UriImageSource)Harness.All(details).OfType<SfAvatarView>().Single().ImageSource).Uri.ToString().EndsWith("/BZT100101")));
 
             await Click(details, "Cancel");
             await Harness.Seen("[alert] Cancel: Are you sure?");
@@ -188,13 +188,13 @@ namespace BrisaZo.Tests
             var page = await Harness.Page<SpeedyPassLevelsPage>();
             var levels = (SpeedyPassLevelsViewModel)page.BindingContext;
             await Harness.Until(() => levels.Items.Count == 3);
-            var list = await AndroidHost.OnMain(() => All(page).OfType<CollectionView>().Single());
+            var list = await AndroidHost.OnMain(() => Harness.All(page).OfType<CollectionView>().Single());
             // Each row as the renderer makes it from the item template.
             var prices = await AndroidHost.OnMain(() => levels.Items.Select(l =>
             {
                 var row = (View)list.ItemTemplate.CreateContent();
                 row.BindingContext = l;
-                return All(row).OfType<Label>().Last().Text;
+                return Harness.All(row).OfType<Label>().Last().Text;
             }).ToList());
             Assert.Equal(new[] { "£15.00", "£25.00", "£35.00" }, prices);
             await Harness.OnMain(() => list.SelectedItem = levels.Items.Single(l => l.Title.EndsWith(level)));
@@ -203,18 +203,15 @@ namespace BrisaZo.Tests
             return tickets;
         }
 
-        static IEnumerable<Element> All(Element root) =>
-            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(All));
-
         static Task<bool> Visible(Page page, string text) =>
-            AndroidHost.OnMain(() => All(page).OfType<Label>().Any(l => l.Text == text && Shows(l)));
+            AndroidHost.OnMain(() => Harness.All(page).OfType<Label>().Any(l => l.Text == text && Shows(l)));
 
         static bool Shows(Element e) => e == null || e is Page || (e is VisualElement v && v.IsVisible && Shows(e.Parent));
 
         /// <summary>Taps the nearest view with a tap gesture around the label showing this text.</summary>
         static Task Tap(Page page, string text) => AndroidHost.OnMain(() =>
         {
-            Element e = All(page).OfType<Label>().First(l => l.Text == text && Shows(l));
+            Element e = Harness.All(page).OfType<Label>().First(l => l.Text == text && Shows(l));
             while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
             {
                 e = e.Parent;
@@ -225,7 +222,7 @@ namespace BrisaZo.Tests
 
         static Task Click(Page page, string text) => AndroidHost.OnMain(() =>
         {
-            var button = All(page).OfType<Button>().Single(b => b.Text == text && Shows(b) && b.IsEnabled);
+            var button = Harness.All(page).OfType<Button>().Single(b => b.Text == text && Shows(b) && b.IsEnabled);
             ((IButtonController)button).SendClicked();
         });
     }

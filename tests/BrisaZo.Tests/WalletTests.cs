@@ -35,7 +35,7 @@ namespace BrisaZo.Tests
                 var cards = ((StackLayout)page.FindByName<SfRotator>("carousel").Content).Children;
                 Assert.Equal(6, cards.Count);
                 Assert.Contains(Labels(page), l => l.Text == "Guest Family");
-                Assert.True(All(page).OfType<Button>().Single(b => b.Text == "Create a group").IsVisible);
+                Assert.True(Harness.All(page).OfType<Button>().Single(b => b.Text == "Create a group").IsVisible);
                 return cards[0].FindByName<Image>("BarcodeImageView").Source;
             });
             var png = new byte[4];
@@ -145,14 +145,14 @@ namespace BrisaZo.Tests
             var vm = (CreateGroupViewModel)page.BindingContext;
             await Harness.Until(() => vm.GroupLeaders.Count == 3);
 
-            var combo = await AndroidHost.OnMain(() => All(page).OfType<SfComboBox>().Single());
-            await Harness.OnMain(() => All(page).OfType<Entry>().Single().Text = "Ab");
+            var combo = await AndroidHost.OnMain(() => Harness.All(page).OfType<SfComboBox>().Single());
+            await Harness.OnMain(() => Harness.All(page).OfType<Entry>().Single().Text = "Ab");
             Assert.False(await AndroidHost.OnMain(() => combo.IsVisible));
-            await Harness.OnMain(() => All(page).OfType<Entry>().Single().Text = "Thrill Team");
+            await Harness.OnMain(() => Harness.All(page).OfType<Entry>().Single().Text = "Thrill Team");
             await Harness.OnMain(() => combo.SelectedItem = vm.GroupLeaders.First(l => l.FullName == "Demo Guest"));
             await Harness.Until(() => vm.GroupMembers.Count == 2 && !vm.CanCreateGroup);
             await Harness.Run(vm.ToggleGroupMemberCommand, vm.GroupMembers.First(m => m.FullName == "Sam Guest"));
-            Assert.True(await AndroidHost.OnMain(() => All(page).OfType<Button>().Single(b => b.Text == "Create group").IsVisible));
+            Assert.True(await AndroidHost.OnMain(() => Harness.All(page).OfType<Button>().Single(b => b.Text == "Create group").IsVisible));
             await Harness.Run(vm.CreateGroupCommand);
 
             await Harness.Page<WalletHomePage>();
@@ -168,7 +168,7 @@ namespace BrisaZo.Tests
             await Harness.Until(() => Labels(wallet).Any(l => l.Text == "Guest Family"));
             await Harness.OnMain(() =>
             {
-                var frame = All(wallet).OfType<Frame>().First(f => f.BindingContext is Group);
+                var frame = Harness.All(wallet).OfType<Frame>().First(f => f.BindingContext is Group);
                 var tap = (TapGestureRecognizer)frame.GestureRecognizers.Single();
                 tap.Command.Execute(tap.CommandParameter);
             });
@@ -200,7 +200,7 @@ namespace BrisaZo.Tests
                 one.RegisterCommand.Execute(null);
             });
             var two = await Harness.Page<ClaimStepTwoPage>();
-            await Harness.OnMain(() => All(two).OfType<Picker>().Single().SelectedItem = count);
+            await Harness.OnMain(() => Harness.All(two).OfType<Picker>().Single().SelectedItem = count);
             await Harness.Run(((ClaimStepTwoViewModel)two.BindingContext).RegisterCommand);
         }
 
@@ -233,9 +233,6 @@ namespace BrisaZo.Tests
         static Task<string> Nav(string location) =>
             AndroidHost.WaitFor(l => l == "[nav] " + location, TimeSpan.FromSeconds(15));
 
-        static IEnumerable<Element> All(Element root) =>
-            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(All));
-
-        static List<Label> Labels(Element root) => All(root).OfType<Label>().Where(l => l.IsVisible).ToList();
+        static List<Label> Labels(Element root) => Harness.All(root).OfType<Label>().Where(l => l.IsVisible).ToList();
     }
 }
