@@ -129,7 +129,8 @@ namespace BrisaZo.Server
                     reference = t.Reference, passNumber = t.PassNumber, barcode = t.Barcode, ticketDate = t.TicketDate, ticketDateString = Store.Fmt(t.TicketDate, "ddd d MMM yyyy"),
                     firstName = t.FirstName, lastName = t.LastName, fullName = t.FullName, isClaimed = t.ClaimedBy == c.Uid, isLocked = t.ClaimedBy != null && t.ClaimedBy != c.Uid,
                     isSpeedyPassAttached = pass != null, speedyPassDescription = pass?.Description, isSeasonPass = t.IsSeasonPass, admId = t.AdmId, image = t.Image,
-                    imageUrl = c.Url("image/" + t.Barcode)
+                    imageUrl = c.Url("image/" + t.Barcode), backgroundColor = t.IsSeasonPass ? s.Colours.SeasonPassTicket : s.Colours.DayTicket,
+                    textColor = t.IsSeasonPass ? s.Colours.SeasonPassTicketText : s.Colours.DayTicketText
                 };
             }
             object GroupJson(Call c, Group g)
@@ -450,10 +451,15 @@ namespace BrisaZo.Server
             {
                 var pass = s.SeasonPasses.FirstOrDefault(p => p.UserId == c.Uid && p.PassNo == c.Q("pass_no"));
                 if (pass == null) return Fail("pass_no", "This season pass was not found.");
-                return Ok(s.ParkDates.OrderBy(d => d.DayOffset).Select(d => new
+                return Ok(s.ParkDates.OrderBy(d => d.DayOffset).Select(d =>
                 {
-                    id = d.Id, date = s.Today.AddDays(d.DayOffset), openDateString = Store.Fmt(s.Today.AddDays(d.DayOffset), "dddd d MMMM yyyy"), timeFromString = d.TimeFrom,
-                    timeToString = d.TimeTo, isLocked = d.IsLocked, isAtCapacity = d.IsAtCapacity, isBooked = s.Visits.Any(v => v.PassNo == pass.PassNo && v.DateId == d.Id)
+                    var booked = s.Visits.Any(v => v.PassNo == pass.PassNo && v.DateId == d.Id);
+                    return new
+                    {
+                        id = d.Id, date = s.Today.AddDays(d.DayOffset), openDateString = Store.Fmt(s.Today.AddDays(d.DayOffset), "dddd d MMMM yyyy"), timeFromString = d.TimeFrom,
+                        timeToString = d.TimeTo, isLocked = d.IsLocked, isAtCapacity = d.IsAtCapacity, isBooked = booked,
+                        backgroundColor = booked ? s.Colours.DateBooked : d.IsLocked ? s.Colours.DateLocked : d.IsAtCapacity ? s.Colours.DateAtCapacity : s.Colours.DateFree
+                    };
                 }));
             });
             On("POST", "/season-pass/new-visit", c =>

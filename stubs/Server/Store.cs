@@ -39,10 +39,11 @@ namespace BrisaZo.Server
     public class Basket { public List<string> Guests; public long RideId; public string Product; }
     public class Settings { public string OperatorPin; public int QueueTickSeconds = 20, SecondsPerQueueMinute = 60, PhotoPageSize = 5; }
     public class VersionInfo { public string Required, Recommended; public bool PomvomStatus; }
+    public class Colours { public string DateFree, DateBooked, DateLocked, DateAtCapacity, DayTicket, DayTicketText, SeasonPassTicket, SeasonPassTicketText; }
 
     public class Store
     {
-        public VersionInfo Version; public Settings Settings;
+        public VersionInfo Version; public Settings Settings; public Colours Colours;
         public List<User> Users = new(); public List<Ride> Rides = new(); public List<Level> Levels = new(); public List<Booking> Bookings = new();
         public List<Group> Groups = new(); public List<RideBooking> RideBookings = new(); public List<SeasonPass> SeasonPasses = new();
         public List<ParkDate> ParkDates = new(); public List<Visit> Visits = new(); public List<ParkEvent> Events = new(); public List<Note> Notifications = new();

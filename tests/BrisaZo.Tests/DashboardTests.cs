@@ -116,11 +116,16 @@ namespace BrisaZo.Tests
         }
 
         [Fact]
-        public async Task TappingASeasonPassOpensItsDates()
+        public async Task TappingASeasonPassOpensItsDatesEachInItsStatesColour()
         {
             var vm = await OpenDates();
             Assert.Equal("SP0001", vm.SeasonPass.PassNo);
             await Harness.Until(() => vm.Dates.Count == 6);
+            // Free, locked, at capacity and booked.
+            var page = await Harness.Page<SelectDatePage>();
+            var colours = await AndroidHost.OnMain(() => new long[] { 1, 2, 3, 4 }.Select(id => ((Frame)DateRow(page, id).Parent).BackgroundColor).ToList());
+            Assert.Equal(Color.White, colours[0]);
+            Assert.Equal(4, colours.Distinct().Count());
         }
 
         [Fact]

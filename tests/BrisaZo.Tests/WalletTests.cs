@@ -36,6 +36,9 @@ namespace BrisaZo.Tests
                 Assert.Equal(6, cards.Count);
                 Assert.Contains(Labels(page), l => l.Text == "Guest Family");
                 Assert.True(Harness.All(page).OfType<Button>().Single(b => b.Text == "Create a group").IsVisible);
+                // The season-pass card's white label stands on a dark card.
+                var seasonPass = (Frame)((StackLayout)cards.Single(c => ((TicketClaim)c.BindingContext).IsSeasonPass)).Children[0];
+                Assert.InRange(seasonPass.BackgroundColor.Luminosity, 0, 0.3);
                 return cards[0].FindByName<Image>("BarcodeImageView").Source;
             });
             var png = new byte[4];
