@@ -9,9 +9,12 @@ using System.Threading.Tasks;
 using BrisaZo.Auth;
 using BrisaZo.Interfaces;
 using BrisaZo.Notifications;
+using Plugin.FirebasePushNotification;
 using Plugin.Media;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using ZXing;
+using ZXing.Net.Mobile.Forms;
 
 namespace BrisaZo.Host
 {
@@ -102,17 +105,27 @@ namespace BrisaZo.Host
                     // Shell raises Navigated once the shown content has appeared, so the App
                     // constructor's own navigation is printed here too.
                     string shown = null;
-                    shell.Navigated += (s, e) =>
+                    void Shown(string location)
                     {
-                        Enable(shell.CurrentPage);
                         // Shell repeats a location when a held Navigated event fires late; printed once.
-                        var location = e.Current?.Location?.ToString();
                         if (location != shown)
                         {
                             shown = location;
                             Console.WriteLine("[nav] " + location);
                         }
+                    }
+
+                    shell.Navigated += (s, e) =>
+                    {
+                        Enable(shell.CurrentPage);
+                        Shown(e.Current?.Location?.ToString());
                     };
+                    // As the platform does once a modal page is popped: the page beneath it appears again.
+                    app.ModalPopped += (s, e) => loop.Post(_ =>
+                    {
+                        Shown(shell.CurrentState?.Location?.ToString());
+                        shell.CurrentPage?.SendAppearing();
+                    }, null);
                     shell.PropertyChanged += (s, e) =>
                     {
                         if (e.PropertyName == nameof(Shell.CurrentState))
@@ -223,6 +236,51 @@ namespace BrisaZo.Host
             }, null);
             return done.Task;
         }
+
+        /// <summary>
+        /// The camera sees a code: the shown page's scanning ZXingScannerView takes it, as its renderer
+        /// hands it on; with none, it goes to IQrScanningService (QrCodes).
+        /// </summary>
+        public static Task Scan(string code) => OnMain(() =>
+        {
+            var scanner = CurrentPage == null ? null : All(CurrentPage).OfType<ZXingScannerView>().FirstOrDefault(v => v.IsScanning);
+            if (scanner == null)
+            {
+                QrCodes.Enqueue(code);
+                return;
+            }
+
+            Console.WriteLine("[camera] scanned " + code);
+            scanner.SendScanResult(new Result(code, new byte[0], new ResultPoint[0], BarcodeFormat.QR_CODE));
+        });
+
+        /// <summary>A push with this title and body arrives (tapped false) or is tapped, as the push service hands it on.</summary>
+        public static Task Push(string title, string body, bool tapped) => OnMain(() =>
+        {
+            Console.WriteLine($"[push{(tapped ? " tapped" : "")}] {title}: {body}");
+            var data = new Dictionary<string, object> { ["title"] = title, ["body"] = body };
+            if (tapped)
+            {
+                PushService.OpenNotification(data);
+            }
+            else
+            {
+                PushService.ReceiveNotification(data);
+            }
+        });
+
+        /// <summary>The push service hands the app a new token.</summary>
+        public static Task NewPushToken(string token) => OnMain(() =>
+        {
+            Console.WriteLine("[push token] " + token);
+            PushService.RefreshToken(token);
+        });
+
+        static FirebasePushNotificationManager PushService => (FirebasePushNotificationManager)CrossFirebasePushNotification.Current;
+
+        /// <summary>An element and everything below it, as a renderer walks the visual tree (main thread).</summary>
+        public static IEnumerable<Element> All(Element root) =>
+            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(All));
 
         /// <summary>
         /// Answers the oldest pending dialog with the answer (true), or, with none pending, queues it

@@ -20,7 +20,7 @@ namespace BrisaZo.Host
 
             var data = Environment.GetEnvironmentVariable("BRISAZO_HOST_DATA");
             AndroidHost.Init(string.IsNullOrEmpty(data) ? Path.Combine(Environment.CurrentDirectory, "host-data") : data);
-            Console.WriteLine("[host] type an answer to a dialog, or: set <Property> <text> | tap <Command> [<text>] | scan <code> | photo <path> | go <route> | sleep | resume; end of input quits");
+            Console.WriteLine("[host] type an answer to a dialog, or: set <Property> <text> | tap <Command> [<text>] | scan <code> | push <title> | <body> | push-tap <title> | <body> | token <token> | photo <path> | go <route> | sleep | resume; end of input quits");
             AndroidHost.Start();
 
             string line;
@@ -41,7 +41,17 @@ namespace BrisaZo.Host
                 {
                     if (command == "scan" && argument.Length > 0)
                     {
-                        AndroidHost.QrCodes.Enqueue(argument);
+                        await AndroidHost.Scan(argument);
+                    }
+                    else if ((command == "push" || command == "push-tap") && argument.Length > 0)
+                    {
+                        // A push's title and body: push <title> | <body>
+                        var parts = argument.Split('|', 2);
+                        await AndroidHost.Push(parts[0].Trim(), parts.Length > 1 ? parts[1].Trim() : "", command == "push-tap");
+                    }
+                    else if (command == "token" && argument.Length > 0)
+                    {
+                        await AndroidHost.NewPushToken(argument);
                     }
                     else if (command == "photo" && argument.Length > 0)
                     {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BrisaZo.Auth;
@@ -7,7 +6,6 @@ using BrisaZo.Host;
 using BrisaZo.ViewModels;
 using BrisaZo.ViewModels.Preferences;
 using BrisaZo.Views;
-using Plugin.FirebasePushNotification;
 using Refit;
 using Xunit;
 
@@ -15,8 +13,6 @@ namespace BrisaZo.Tests
 {
     public class AccountTests
     {
-        static FirebasePushNotificationManager Push => (FirebasePushNotificationManager)CrossFirebasePushNotification.Current;
-
         // Turns push off on the server once the app's own save after login has landed.
         static async Task PushOffOnServer()
         {
@@ -108,7 +104,7 @@ namespace BrisaZo.Tests
         {
             await Harness.StartLoggedIn();
             await PushOffOnServer();
-            Push.RefreshToken("refreshed-token");
+            await AndroidHost.NewPushToken("refreshed-token");
             await ServerPushIs(true);
         }
 
@@ -136,9 +132,9 @@ namespace BrisaZo.Tests
         public async Task APushIsShownAndOpeningItShowsTheNotificationList()
         {
             await Harness.StartLoggedIn();
-            await Harness.OnMain(() => Push.ReceiveNotification(new Dictionary<string, object> { ["title"] = "Hello", ["body"] = "Park news" }));
+            await AndroidHost.Push("Hello", "Park news", false);
             await Harness.Seen("[notification] Hello: Park news");
-            await Harness.OnMain(() => Push.OpenNotification(new Dictionary<string, object> { ["title"] = "Hello", ["body"] = "Park news" }));
+            await AndroidHost.Push("Hello", "Park news", true);
             await Harness.Seen("[nav] //DashboardPage/NotificationListPage");
         }
 

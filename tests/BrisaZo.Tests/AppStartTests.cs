@@ -103,9 +103,9 @@ namespace BrisaZo.Tests
                 await Harness.Go("//DashboardPage/" + route);
                 await Harness.Until(() => AndroidHost.CurrentPage?.GetType().Name == route);
             }
-            // The countdown's timer outlives its page: once it runs, sleep stops it.
+            // The countdown's timer stops when its page closes.
             await Harness.Until(() => AndroidHost.CurrentPage.BindingContext is BookingDetailsViewModel vm && !vm.IsLoading);
-            AndroidHost.Sleep();
+            await Harness.Go("..");
         }
     }
 }

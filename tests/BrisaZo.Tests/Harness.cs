@@ -24,7 +24,6 @@ namespace BrisaZo.Tests
 
         static readonly string url;
         static WebApplication server;
-        static bool started;
 
         static Harness()
         {
@@ -43,16 +42,10 @@ namespace BrisaZo.Tests
         /// <summary>A fresh server (seeded state) and a fresh app start with no stored login.</summary>
         public static async Task StartApp()
         {
-            if (started)
-            {
-                // The device sleeps between tests: the last app stops its timers (e.g. a booking's countdown).
-                AndroidHost.Sleep();
-            }
             await StopServer();
             server = ServerApp.Start(url);
             AndroidHost.Reset();
             AndroidHost.Start();
-            started = true;
         }
 
         public static async Task StopServer()
@@ -142,8 +135,7 @@ namespace BrisaZo.Tests
         }
 
         /// <summary>An element and everything below it, as a renderer walks the visual tree (main thread).</summary>
-        public static IEnumerable<Element> All(Element root) =>
-            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(All));
+        public static IEnumerable<Element> All(Element root) => AndroidHost.All(root);
 
         /// <summary>Waits until a condition read on the main thread holds.</summary>
         public static async Task Until(Func<bool> condition, int seconds = 15)

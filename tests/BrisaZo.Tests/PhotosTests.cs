@@ -12,7 +12,6 @@ using BrisaZo.Views.Photos;
 using Syncfusion.XForms.PopupLayout;
 using Xamarin.Forms;
 using Xunit;
-using ZXing;
 using ZXing.Net.Mobile.Forms;
 using PhotoItem = BrisaZo.ViewModels.Photos.PhotosIndexViewModel.PhotoItem;
 
@@ -78,8 +77,8 @@ namespace BrisaZo.Tests
         {
             var vm = await OpenPhotos();
             await Harness.Run(vm.ScanQrCommand);
-            var page = await Harness.Page<ScanQrCodePage>();
-            await Harness.OnMain(() => page.FindByName<ZXingScannerView>("zxing").SendScanResult(new Result("BZQR0002", new byte[0], new ResultPoint[0], BarcodeFormat.QR_CODE)));
+            await Harness.Page<ScanQrCodePage>();
+            await AndroidHost.Scan("BZQR0002");
             await Harness.Seen(MyPhotosShown);
             var photos = await Harness.Vm<PhotosIndexViewModel>();
             await Harness.Until(() => photos.PhotoItems.Any(p => p.MediaItem.MediaId == "M2001") && photos.PhotoItems.Any(p => p.MediaItem.MediaId == "M2002"));

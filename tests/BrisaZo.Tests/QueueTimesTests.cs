@@ -138,10 +138,10 @@ namespace BrisaZo.Tests
             var image = await AndroidHost.OnMain(() => Harness.All(page).OfType<SfAvatarView>().Single().ImageSource);
             Assert.EndsWith("/api/app/v2/image/ride-103", ((UriImageSource)image).Uri.ToString());
 
-            AndroidHost.QrCodes.Enqueue("101");
+            await AndroidHost.Scan("101");
             await Harness.OnMain(() => Click(page, "I am at the ride"));
             await Harness.Seen("[alert] Error: This booking is for Pirate Plunge.");
-            AndroidHost.QrCodes.Enqueue("103");
+            await AndroidHost.Scan("103");
             await Harness.OnMain(() => Click(page, "I am at the ride"));
             await Harness.Page<RideGuestDetailsPage>();
             Assert.DoesNotContain((await ServiceClient.Shared.GetActiveBooking()).Bookings, x => x.SpId == 1);

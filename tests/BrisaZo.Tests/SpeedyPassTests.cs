@@ -100,6 +100,42 @@ namespace BrisaZo.Tests
         }
 
         [Fact]
+        public async Task ACancelledOrClosedCountdownLeavesTheAppWhereTheUserWent()
+        {
+            await Harness.StartLoggedIn();
+            // Two bookings for Mini Cups, whose one-minute queue makes each due within a minute.
+            await ServiceClient.Shared.CancelBooking((await ServiceClient.Shared.GetActiveBooking()).Bookings.Single(b => b.SpId == 1));
+            foreach (var eTicket in await ServiceClient.Shared.GetEligibleSpeedyPasses())
+            {
+                await ServiceClient.Shared.BookRide(eTicket, (await ServiceClient.Shared.GetRides(eTicket.Barcode)).Single(r => r.Name == "Mini Cups"));
+            }
+            var dashboard = await Harness.Vm<DashboardViewModel>();
+            await Harness.Run(dashboard.OpenCommand, "SelectPassesPage");
+            var hub = await Harness.Page<SelectPassesPage>();
+            var vm = (SelectPassesViewModel)hub.BindingContext;
+            await Harness.Until(() => Harness.All(hub).OfType<Label>().Count(l => l.Text == "Mini Cups" && Shows(l)) == 2);
+
+            await Tap(hub, "Demo Guest");
+            var details = await Harness.Page<BookingDetailsPage>();
+            var booking = ((BookingDetailsViewModel)details.BindingContext).ActiveBooking;
+            await Harness.Until(() => !((BookingDetailsViewModel)details.BindingContext).IsLoading);
+            await Click(details, "Close");
+            await Harness.Page<SelectPassesPage>();
+            await Harness.Settled();
+
+            await Tap(hub, "Sam Guest");
+            details = await Harness.Page<BookingDetailsPage>();
+            await Harness.Until(() => !((BookingDetailsViewModel)details.BindingContext).IsLoading);
+            await Click(details, "Cancel");
+            await AndroidHost.Answer("Yes, cancel");
+            await Harness.Until(() => vm.ActiveBookings.Count == 2);
+
+            await Task.Delay(booking.RideDateTime - DateTime.Now + TimeSpan.FromSeconds(4));
+            Assert.IsType<SelectPassesPage>(await AndroidHost.OnMain(() => AndroidHost.CurrentPage));
+            Assert.DoesNotContain(AndroidHost.Record, l => l.StartsWith("[unhandled]") || l.Contains("RideWaitingPage"));
+        }
+
+        [Fact]
         public async Task LevelsShowPricesAndChoosingOneOpensTheTickets()
         {
             await Harness.StartLoggedIn();

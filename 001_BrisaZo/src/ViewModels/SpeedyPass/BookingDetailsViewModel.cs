@@ -67,8 +67,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
             // leaving a stale one running.
             MessagingCenter.Instance.Subscribe<App>(this, "sleep", (s) =>
             {
-                updateTimer?.Stop();
-                updateTimer = null;
+                StopTimer();
             });
 
             MessagingCenter.Instance.Subscribe<App>(this, "resume", (s) =>
@@ -81,6 +80,15 @@ namespace BrisaZo.ViewModels.SpeedyPass
         {
             disposed = true;
             MessagingCenter.Instance.Unsubscribe<App>(this, "resume");
+        }
+
+        /// <summary>
+        /// Called on sleep and when the page disappears; the next load starts a fresh timer.
+        /// </summary>
+        public void StopTimer()
+        {
+            updateTimer?.Stop();
+            updateTimer = null;
         }
 
         private async void ExecuteCancel()
@@ -249,8 +257,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
         private void TimerComplete()
         {
             // Stops the timer and navigates before the server check in WaitComplete has returned.
-            updateTimer.Stop();
-            updateTimer = null;
+            StopTimer();
             Device.BeginInvokeOnMainThread(async () =>
             {
                 RideWaitingPage.Reference = ActiveBooking.StReference;

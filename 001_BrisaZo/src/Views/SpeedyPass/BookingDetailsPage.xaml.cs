@@ -30,6 +30,7 @@ namespace BrisaZo.Views.SpeedyPass
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
+			viewModel.StopTimer();
 		}
 	}
 }
