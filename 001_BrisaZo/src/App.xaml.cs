@@ -67,9 +67,9 @@ namespace BrisaZo
             string text = string.Empty;
 
             // Push payloads come in two key shapes: top-level "title"/"body", or flattened
-            // "aps.alert.*" keys. A message with neither shape, or with an empty title, is
-            // dropped.
-            if (e.Data.ContainsKey("body"))
+            // "aps.alert.*" keys. A message with neither shape, or with a missing or empty title,
+            // is dropped.
+            if (e.Data.ContainsKey("body") && e.Data.ContainsKey("title"))
             {
                 title = (string)e.Data["title"];
                 text = (string)e.Data["body"];
@@ -252,13 +252,19 @@ namespace BrisaZo
             {
                 VersionResponse response = await ServiceClient.Shared.GetVersionRequirements();
 
-                // The required check runs first; after the store opens the process is killed, so
-                // the user cannot carry on with an outdated build.
+                // The required check runs first; once the store has opened (or failed to) the
+                // process is killed, so the user cannot carry on with an outdated build.
                 if (appVersion.CompareTo(response.RequiredVersion) < 0)
                 {
                     await MainPage.DisplayAlert("Update required", "You must update your eGuide app to continue.\n\nClick 'Update' to update now.", "Update");
-                    OpenStore();
-                    Process.GetCurrentProcess().Kill();
+                    try
+                    {
+                        await OpenStore();
+                    }
+                    finally
+                    {
+                        Process.GetCurrentProcess().Kill();
+                    }
                 }
 
                 if (appVersion.CompareTo(response.RecommendedVersion) < 0)
@@ -267,7 +273,7 @@ namespace BrisaZo
 
                     if (update)
                     {
-                        OpenStore();
+                        await OpenStore();
                     }
                 }
             }
@@ -281,18 +287,18 @@ namespace BrisaZo
             }
         }
 
-        void OpenStore()
+        async Task OpenStore()
         {
             if (Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.Android)
             {
-                Browser.OpenAsync("https://play.google.com/store/apps/details?id=com.example.eguide", BrowserLaunchMode.External);
+                await Browser.OpenAsync("https://play.google.com/store/apps/details?id=com.example.eguide", BrowserLaunchMode.External);
             }
             else
             {
                 // The region name is lowercased for the store path, for example "GB" becomes "gb".
                 string region = RegionInfo.CurrentRegion.Name.ToLower();
 
-                Browser.OpenAsync("https://itunes.apple.com/" + region + "/app/eguide/id0000000000", BrowserLaunchMode.External);
+                await Browser.OpenAsync("https://itunes.apple.com/" + region + "/app/eguide/id0000000000", BrowserLaunchMode.External);
             }
         }
     }

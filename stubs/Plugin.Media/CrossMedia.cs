@@ -1,4 +1,5 @@
 // Stand-in for Plugin.Media (package not served here): the camera and the photo library hand back the next image file queued by the host or a test.
+using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Threading.Tasks;
@@ -58,7 +59,7 @@ namespace Plugin.Media.Abstractions
         Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options);
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
         public MediaFile(string path) => Path = path;
 
@@ -68,5 +69,10 @@ namespace Plugin.Media.Abstractions
 
         // The handed-back file is already upright, so the rotated stream is the file itself.
         public Stream GetStreamWithImageRotatedForExternalStorage() => GetStream();
+
+        // Nothing to release: the handed-back file stays where it was, and each stream is the caller's.
+        public void Dispose()
+        {
+        }
     }
 }

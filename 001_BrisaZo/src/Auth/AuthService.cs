@@ -23,7 +23,7 @@ namespace BrisaZo.Auth
         private AuthService () {}
 
         /// <summary>
-        /// Reads through AuthToken, so on a cold cache this can be false even with a token stored.
+        /// Reads through AuthToken, so on a cold cache the stored token is loaded first.
         /// </summary>
         public bool IsLoggedIn => !string.IsNullOrWhiteSpace(AuthToken);
 
@@ -42,18 +42,17 @@ namespace BrisaZo.Auth
                 return _authToken;
             }
             
-            // LoadAuthToken is async void and is not awaited, so this first read usually returns
-            // the cached value before storage answers; a later read picks it up.
+            // The load waits for storage, so this first read returns the stored token.
             LoadAuthToken();
             
             return _authToken;
         }
 
-        private async void LoadAuthToken()
+        private void LoadAuthToken()
         {
             try
             {
-                _authToken = await SecureStorage.GetAsync("auth_token");
+                _authToken = SecureStorage.GetAsync("auth_token").GetAwaiter().GetResult();
             }
             catch
             {
@@ -84,17 +83,17 @@ namespace BrisaZo.Auth
                 return _emailAddress;
             }
             
-            // Not awaited, like the token load; the first read may return null.
+            // Waits for storage, like the token load.
             LoadEmailAddress();
             
             return _emailAddress;
         }
 
-        private async void LoadEmailAddress()
+        private void LoadEmailAddress()
         {
             try
             {
-                _emailAddress = await SecureStorage.GetAsync("email_address");
+                _emailAddress = SecureStorage.GetAsync("email_address").GetAwaiter().GetResult();
             }
             catch
             {
@@ -138,11 +137,11 @@ namespace BrisaZo.Auth
         /// <summary>
         /// A missing or non-numeric stored value falls back to -1 through the catch.
         /// </summary>
-        private async void LoadUserId()
+        private void LoadUserId()
         {
             try
             {
-                _userId = long.Parse(await SecureStorage.GetAsync("user_id"));
+                _userId = long.Parse(SecureStorage.GetAsync("user_id").GetAwaiter().GetResult());
             }
             catch
             {
@@ -169,8 +168,7 @@ namespace BrisaZo.Auth
                 return _deviceIdentifier;
             }
             
-            // Not awaited, so right after start-up the check below can see empty and replace a
-            // stored id with a fresh one.
+            // Waits for storage, so a stored id is kept and only a missing one is replaced.
             LoadDeviceIdentifier();
             
             if (string.IsNullOrEmpty(_deviceIdentifier))
@@ -181,11 +179,11 @@ namespace BrisaZo.Auth
             return _deviceIdentifier;
         }
         
-        private async void LoadDeviceIdentifier()
+        private void LoadDeviceIdentifier()
         {
             try
             {
-                _deviceIdentifier = await SecureStorage.GetAsync("device_identifier");
+                _deviceIdentifier = SecureStorage.GetAsync("device_identifier").GetAwaiter().GetResult();
             }
             catch
             {

@@ -73,13 +73,13 @@ namespace BrisaZo.ViewModels.Photos
         }
 
 
-        void ExecuteHelp()
+        async void ExecuteHelp()
         {
             try
             {
                 // External launch opens the system browser, and a failure to open it falls through
                 // to the alert below with the address spelled out.
-                Browser.OpenAsync(new Uri("https://support.pomvom.com/"), BrowserLaunchMode.External);
+                await Browser.OpenAsync(new Uri("https://support.pomvom.com/"), BrowserLaunchMode.External);
             }
             catch (System.Exception)
             {

@@ -165,7 +165,7 @@ namespace BrisaZo.ViewModels.Photos
                     try
                     {
                         using var httpClient = new HttpClient();
-                        var stream = await httpClient.GetStreamAsync(photoItem.MediaItem.Url);
+                        using var stream = await httpClient.GetStreamAsync(photoItem.MediaItem.Url);
                         using (var fileStream = File.Create(path))
                         {
                             await stream.CopyToAsync(fileStream);
@@ -174,6 +174,8 @@ namespace BrisaZo.ViewModels.Photos
                     }
                     catch (Exception e)
                     {
+                        // A partial copy is not kept as the photo.
+                        File.Delete(path);
                         await Shell.Current.DisplayAlert("Share failed", "Unable to share at this time. Please check your connection and try again.", "Ok");
                     }
                 });
@@ -197,7 +199,7 @@ namespace BrisaZo.ViewModels.Photos
                 try
                 {
                     using var httpClient = new HttpClient();
-                    var stream = await httpClient.GetStreamAsync(photoItem.MediaItem.Url);
+                    using var stream = await httpClient.GetStreamAsync(photoItem.MediaItem.Url);
                     var success = await DependencyService.Get<ISavePhotosToAlbum>().SavePhotosWithStreamAsync(stream);
                     if (success)
                     {

@@ -84,7 +84,7 @@ namespace BrisaZo.ViewModels.Photos
             }
         }
 
-        async void ExecuteLoadAttractions()
+        void ExecuteLoadAttractions()
         {
             // The ride list loads only once; later calls keep the existing list and the current
             // filter.
@@ -93,9 +93,12 @@ namespace BrisaZo.ViewModels.Photos
                 return;
             }
 
-            var index = await ServiceClient.Shared.GetPomvomRideList();
-            _allRides.AddRange(index.AttractionCodes);
-            FilterRides();
+            RunApiCommand(async () =>
+            {
+                var index = await ServiceClient.Shared.GetPomvomRideList();
+                _allRides.AddRange(index.AttractionCodes);
+                FilterRides();
+            }, showBusyDialog: false);
         }
 
         void ExecuteToggleSelected(object p)

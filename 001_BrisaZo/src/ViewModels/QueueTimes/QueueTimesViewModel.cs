@@ -93,9 +93,13 @@ namespace BrisaZo.ViewModels.QueueTimes
                             {
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
+                                    // A search since then may have taken the row out of the list.
                                     int index = this.QueueTimes.IndexOf(shownItem);
-                                    this.QueueTimes.Remove(shownItem);
-                                    this.QueueTimes.Insert(index, shownItem);
+                                    if (index >= 0)
+                                    {
+                                        this.QueueTimes.Remove(shownItem);
+                                        this.QueueTimes.Insert(index, shownItem);
+                                    }
                                 });
                             }
                         }

@@ -164,8 +164,8 @@ namespace BrisaZo.ViewModels.QueueTimes
 
         void ExecuteBookRide()
         {
-            // Guards against a double tap starting two payments; the flag is cleared only on
-            // failure here or when the Android return link arrives.
+            // Guards against a double tap starting two payments; the flag is cleared on failure
+            // here, when the Android return link arrives or when the payment page reports failure.
             lock (this)
             {
                 if (_isPurchasing)
@@ -213,6 +213,7 @@ namespace BrisaZo.ViewModels.QueueTimes
                         _isPurchasing = false;
                     }
 
+                    ClearPurchaseEvents();
                     throw;
                 }
             }, showBusyDialog: false);
@@ -264,6 +265,11 @@ namespace BrisaZo.ViewModels.QueueTimes
         
         void PurchasePage_OnPurchaseFailed()
         {
+            lock (this)
+            {
+                _isPurchasing = false;
+            }
+
             ClearPurchaseEvents();
         }
 

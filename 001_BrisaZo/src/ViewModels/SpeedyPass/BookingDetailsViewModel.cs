@@ -216,7 +216,6 @@ namespace BrisaZo.ViewModels.SpeedyPass
         /// </summary>
         private async void WaitComplete()
         {
-            TimerComplete();
             waitFinished = true;
 
             var queueFinished = false;
@@ -226,6 +225,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
                 if (details.QueuingFinished)
                 {
                     queueFinished = true;
+                    TimerComplete();
                 }
             }
             catch
@@ -244,6 +244,8 @@ namespace BrisaZo.ViewModels.SpeedyPass
                         WaitComplete();
                     });
                 });
+                // The flag stays set, so ticks wait for this retry.
+                return;
             }
 
             // If the server has not finished queuing, the flag is cleared so that a later tick can
@@ -256,7 +258,7 @@ namespace BrisaZo.ViewModels.SpeedyPass
 
         private void TimerComplete()
         {
-            // Stops the timer and navigates before the server check in WaitComplete has returned.
+            // Stops the timer and navigates once the server has confirmed that queuing has finished.
             StopTimer();
             Device.BeginInvokeOnMainThread(async () =>
             {

@@ -79,10 +79,8 @@ namespace BrisaZo.ViewModels.SpeedyPass
                         return null;
                     }
 
-                    Stream stream = new MemoryStream(ETicket.Image);
-                    // The same stream instance is returned on every call of the factory, so it is
-                    // read from wherever the previous read left it.
-                    return ImageSource.FromStream(() => stream);
+                    // Each call of the factory gets a fresh stream, read from the start.
+                    return ImageSource.FromStream(() => new MemoryStream(ETicket.Image));
                 }
             }
 
@@ -149,7 +147,8 @@ namespace BrisaZo.ViewModels.SpeedyPass
 
         /// <summary>
         /// The lock and flag stop a second tap from starting another purchase while one is in
-        /// progress; the flag is cleared on failure, or when the app is reopened through its link.
+        /// progress; the flag is cleared on failure, when the payment page reports failure, or
+        /// when the app is reopened through its link.
         /// </summary>
         void ExecutePurchase()
         {
@@ -192,13 +191,14 @@ namespace BrisaZo.ViewModels.SpeedyPass
                 }
                 catch
                 {
-                    // Reset the flag so the visitor can retry, then rethrow so RunApiCommand
-                    // handles the error.
+                    // Reset the flag and the handlers so the visitor can retry, then rethrow so
+                    // RunApiCommand handles the error.
                     lock (this)
                     {
                         _isPurchasing = false;
                     }
 
+                    ClearPurchaseEvents();
                     throw;
                 }
             });
@@ -237,6 +237,11 @@ namespace BrisaZo.ViewModels.SpeedyPass
 
         void PurchasePage_OnPurchaseFailed()
         {
+            lock (this)
+            {
+                _isPurchasing = false;
+            }
+
             ClearPurchaseEvents();
         }
 

@@ -102,9 +102,8 @@ namespace BrisaZo.ViewModels.Tickets
                 {
                     var selectedType = await Shell.Current.DisplayActionSheet("Attach Speedy Pass", "Cancel", null, passTypes.ToArray());
 
-                    // Cancel or dismissing the sheet gives a value that matches no description;
-                    // only "Cancel" returns here.
-                    if (selectedType == "Cancel")
+                    // Cancel, or dismissing the sheet (null), attaches nothing.
+                    if (selectedType == "Cancel" || selectedType == null)
                     {
                         return;
                     }

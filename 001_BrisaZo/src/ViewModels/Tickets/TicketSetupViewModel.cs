@@ -32,10 +32,8 @@ namespace BrisaZo.ViewModels.Tickets
                     return null;
                 }
 
-                // The stream is created once per property read and returned by the factory each
-                // time the source asks for it.
-                var stream = new MemoryStream(ImageData);
-                return ImageSource.FromStream(() => stream);
+                // The factory makes a fresh stream each time the source asks for it.
+                return ImageSource.FromStream(() => new MemoryStream(ImageData));
             }
         }
 
@@ -73,7 +71,11 @@ namespace BrisaZo.ViewModels.Tickets
             if (useLibrary == false)
             {
                 var selection = await App.Current.MainPage.DisplayActionSheet("Assign photo", "Cancel", null, optionsArray.ToArray());
-                // Any choice other than the library, including Cancel, goes to the camera.
+                // Cancel, or dismissing the sheet (null), keeps the current photo.
+                if (selection == "Cancel" || selection == null)
+                {
+                    return;
+                }
                 useLibrary = selection == "Choose from library";
             }
 
@@ -98,6 +100,7 @@ namespace BrisaZo.ViewModels.Tickets
                 return;
 
             // The rotated stream gives correctly oriented bytes for upload.
+            using (mediaFile)
             using (var stream = mediaFile.GetStreamWithImageRotatedForExternalStorage())
             {
                 ImageData = stream.ToByteArray();
