@@ -462,6 +462,12 @@ namespace BrisaZo.Host
                 Kind = "sheet",
                 Match = answer =>
                 {
+                    // As Android's back button: the sheet is dismissed and answers null.
+                    if (Same(answer, "back"))
+                    {
+                        return () => args.SetResult(null);
+                    }
+
                     var chosen = Same(answer, "cancel") && args.Cancel != null ? args.Cancel : buttons.FirstOrDefault(b => Same(answer, b));
                     return chosen == null ? null : () => args.SetResult(chosen);
                 }

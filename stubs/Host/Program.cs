@@ -20,7 +20,7 @@ namespace BrisaZo.Host
 
             var data = Environment.GetEnvironmentVariable("BRISAZO_HOST_DATA");
             AndroidHost.Init(string.IsNullOrEmpty(data) ? Path.Combine(Environment.CurrentDirectory, "host-data") : data);
-            Console.WriteLine("[host] type an answer to a dialog, or: set <Property> <text> | tap <Command> [<text>] | scan <code> | push <title> | <body> | push-tap <title> | <body> | token <token> | photo <path> | go <route> | sleep | resume; end of input quits");
+            Console.WriteLine("[host] type an answer to a dialog (back dismisses an action sheet), or: set <Property> <text> | tap <Command> [<text>] | scan <code> | push <title> | <body> | push-tap <title> | <body> | token <token> | photo <path> | go <route> | sleep | resume; end of input quits");
             AndroidHost.Start();
 
             string line;

@@ -65,6 +65,15 @@ namespace BrisaZo.Server
             }
         }
 
+        // A test's own call: the time at which the queue for this eTicket's ride bookings finishes (a queue held up or moving on).
+        public static void SetRideTime(string barcode, DateTime rideDateTime)
+        {
+            lock (stores)
+            {
+                foreach (var s in stores) lock (s) s.RideBookings.Where(r => r.Barcode == barcode).ToList().ForEach(r => r.RideDateTime = rideDateTime);
+            }
+        }
+
         // A test's own call: marks the payment behind this payment page address as paid.
         public static void MarkPaid(string paymentUrl)
         {

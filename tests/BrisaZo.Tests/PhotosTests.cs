@@ -37,6 +37,13 @@ namespace BrisaZo.Tests
             await Harness.Page<PhotosDashboardPage>();
             await Harness.Run(vm.HelpCommand);
             await Harness.Seen("[browser] https://support.pomvom.com/");
+
+            // The ride list cannot be had: the app says so.
+            await Harness.StopServer();
+            await Harness.Run(vm.EnterCodeCommand);
+            await Harness.Page<SelectAttractionPage>();
+            await Harness.Seen("[alert] Error: ");
+            Assert.DoesNotContain(AndroidHost.Record, l => l.StartsWith("[unhandled]"));
         }
 
         [Fact]

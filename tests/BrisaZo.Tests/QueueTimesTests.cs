@@ -37,6 +37,30 @@ namespace BrisaZo.Tests
             await Harness.Until(() => !Texts(Card(page, "Thunder Falls")).Contains("25 Minute(s)"), 30);
             var minutes = (await ServiceClient.Shared.GetQueueTimes()).Single(x => x.Id == 1).QueueTimeMinutes;
             Assert.Contains(minutes + " Minute(s)", await Shows(() => Card(page, "Thunder Falls")));
+
+            // A search typed while an update's redraws wait for the main thread: the redraws skip the rows it took away.
+            var vm = (QueueTimesViewModel)page.BindingContext;
+            var typed = new TaskCompletionSource<bool>();
+            await Harness.OnMain(() =>
+            {
+                var before = vm.QueueTimes.Where(q => q.Ride != "Sky Spinner").ToDictionary(q => q, q => q.QueueTimeMinutes);
+                void TypeOnceMoved()
+                {
+                    // Always queued again, so it runs between the update taking new minutes and its redraws.
+                    if (before.All(x => x.Key.QueueTimeMinutes == x.Value))
+                    {
+                        Device.BeginInvokeOnMainThread(TypeOnceMoved);
+                        return;
+                    }
+                    Harness.All(page).OfType<Entry>().Single().Text = "sky";
+                    typed.SetResult(true);
+                }
+                TypeOnceMoved();
+            });
+            await typed.Task.WaitAsync(TimeSpan.FromSeconds(30));
+            await Harness.Settled();
+            Assert.Equal(new[] { "Sky Spinner" }, await Rides(page));
+            Assert.DoesNotContain(AndroidHost.Record, l => l.StartsWith("[unhandled]"));
         }
 
         [Fact]

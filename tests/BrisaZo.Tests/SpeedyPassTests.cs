@@ -97,6 +97,19 @@ namespace BrisaZo.Tests
             var waiting = await Harness.Vm<RideWaitingViewModel>();
             Assert.Equal(1, waiting.SpId);
             await Harness.Until(() => waiting.RideName == "Pirate Plunge");
+
+            // The countdown ends while the server still holds the queue: the page waits for the server.
+            await Harness.Go("//DashboardPage");
+            ServerApp.SetRideTime("BZT100103", DateTime.Now.AddSeconds(3));
+            BookingDetailsPage.ActiveBooking = bookings.Single(b => b.SpId == 2);
+            await Harness.Go("BookingDetailsPage");
+            var held = await Harness.Page<BookingDetailsPage>();
+            await Harness.Until(() => !((BookingDetailsViewModel)held.BindingContext).IsLoading);
+            ServerApp.SetRideTime("BZT100103", DateTime.Now.AddSeconds(12));
+            await Task.Delay(7000);
+            Assert.Same(held, await AndroidHost.OnMain(() => AndroidHost.CurrentPage));
+            waiting = await Harness.Vm<RideWaitingViewModel>(20);
+            Assert.Equal(2, waiting.SpId);
         }
 
         [Fact]

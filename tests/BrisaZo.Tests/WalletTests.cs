@@ -79,6 +79,14 @@ namespace BrisaZo.Tests
 
             await Harness.Run(four.ToggleSpeedyPassCommand, four.SpeedyPasses[0]);
             await Harness.Until(() => !four.SpeedyPasses[0].HasSpeedyPass && four.NumberOfSpeedyPasses == 3);
+            // The back button dismisses the sheet: nothing is attached.
+            AndroidHost.ClearRecord();
+            await Harness.Run(four.ToggleSpeedyPassCommand, four.SpeedyPasses[0]);
+            await Harness.Seen("[sheet] Attach Speedy Pass");
+            Assert.True(await AndroidHost.Answer("back"));
+            await Harness.Settled();
+            Assert.DoesNotContain(AndroidHost.Record, l => l.StartsWith("[unhandled]"));
+            Assert.True(await AndroidHost.OnMain(() => !four.SpeedyPasses[0].HasSpeedyPass && four.NumberOfSpeedyPasses == 3));
             AndroidHost.ClearRecord();
             await Harness.Run(four.NextCommand);
             await Nav("//DashboardPage");
@@ -104,6 +112,15 @@ namespace BrisaZo.Tests
             await Harness.OnMain(() => setup.LastName = "Reed");
             await Harness.Run(setup.SaveCommand);
             await Harness.Seen("[alert] Warning: Please take a photo for this ticket");
+            // Cancel on the photo sheet leaves the camera closed.
+            CrossMedia.PendingFiles.Enqueue(Path.Combine(Path.GetTempPath(), "brisazo-not-taken.png"));
+            AndroidHost.Answers.Enqueue("Cancel");
+            await Harness.Run(setup.TakePhotoCommand);
+            await Harness.Seen("[sheet] Assign photo");
+            await Harness.Settled();
+            Assert.Single(CrossMedia.PendingFiles);
+            Assert.DoesNotContain(AndroidHost.Record, l => l.StartsWith("[unhandled]"));
+            CrossMedia.PendingFiles.Clear();
             await TakePhoto(setup, "Take photo");
             await Harness.Run(setup.SaveCommand);
 
